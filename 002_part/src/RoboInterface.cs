@@ -443,7 +443,8 @@ public class RoboInterface : MonoBehaviour
             manager.CommandRunner.InsertCommand ("SET", "PAGE " + currentPage);
         }
 
-        Refresh ();
+        // Dims the arrows at either end, then refreshes.
+        HandleNavSprites ();
     }
 
     // default HandleCommand from the RunnableCommand interface
