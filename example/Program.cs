@@ -33,7 +33,7 @@ public static class Program
 				Do (line);
 				PlayerLoop.Step (Frame);
 			} catch (Exception e) {
-				Console.WriteLine ("Exception: " + e);
+				Console.WriteLine (e.GetType ().Name + ": " + e.Message);
 			}
 		}
 	}
