@@ -19,9 +19,11 @@ namespace UnityEngine
 		public static Object FindObjectOfType (Type type)
 		{
 			foreach (GameObject go in PlayerLoop.objects) {
-				foreach (Component c in go.components) {
-					if (go.active && type.IsInstanceOfType (c)) {
-						return c;
+				if (go.active) {
+					foreach (Component c in go.components) {
+						if (type.IsInstanceOfType (c)) {
+							return c;
+						}
 					}
 				}
 			}
