@@ -876,9 +876,8 @@ public class RoboInterface : MonoBehaviour
         // Switching off UIButtonColor stops hover and press tints from overriding the dimmed
         // alpha.
         confirmButton.GetComponent<UIButtonColor> ().enabled = recordingNameValid;
-        // A valid name gives full alpha. Otherwise the button is dimmed to 0.25, the value of
-        // buttonAppearDuration.
-        confirmButton.buttonSpite.alpha = recordingNameValid ? 1.0f : buttonAppearDuration;
+        // A valid name gives full alpha. Otherwise the button is dimmed to 0.25.
+        confirmButton.buttonSpite.alpha = recordingNameValid ? 1.0f : 0.25f;
     }
 
 
@@ -895,7 +894,7 @@ public class RoboInterface : MonoBehaviour
 		
 		// The same 0.25 value dims the arrow sprites and all their button colours at the first or
 		// last page.
-		const float alpha = buttonAppearDuration;
+		const float alpha = 0.25f;
 
         // page might be -1 for a "always on" page. take this into consideration
         if (leftIcon != null) {
