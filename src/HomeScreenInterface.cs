@@ -37,7 +37,7 @@ public class HomeScreenInterface : MonoBehaviour {
 		foreach (Transform child in roboSelectionGrid.transform) {
 			GameObject childGO = child.gameObject;
 			// Children whose names end in "hidden" are destroyed and never become selectable.
-			if (childGO.transform.name.EndsWith("hidden")) {
+			if (childGO.name.EndsWith("hidden")) {
 				Destroy(childGO);
 			} else {
 				selectionItems.Add(childGO);
@@ -89,18 +89,17 @@ public class HomeScreenInterface : MonoBehaviour {
 		clickHereLabel.font = clickHereLabelFontGO.GetComponent<UIFont>();
 		
 		//Text
-		string clickHereLabelText = languageManager.GetTextValue("text_click_here");
-		clickHereLabel.text = clickHereLabelText;
+		clickHereLabel.text = languageManager.GetTextValue("text_click_here");
 		
 		// Textures
-		Texture2D audioWarningTextureT2d = (Texture2D)(languageManager.GetTexture("texture_audio_warning"));
+		Texture localizedAudioWarning = languageManager.GetTexture("texture_audio_warning");
 		// A missing localized texture keeps the current one rather than clearing it.
-		if(audioWarningTextureT2d != null) {
-			audioWarningTexture.mainTexture = audioWarningTextureT2d;
+		if(localizedAudioWarning != null) {
+			audioWarningTexture.mainTexture = localizedAudioWarning;
 		}
-		Texture2D selectRobotTextureT2d = (Texture2D)(languageManager.GetTexture("texture_select_robot"));
-		if(selectRobotTextureT2d != null) {
-			selectRobotTexture.mainTexture = selectRobotTextureT2d;
+		Texture localizedSelectRobot = languageManager.GetTexture("texture_select_robot");
+		if(localizedSelectRobot != null) {
+			selectRobotTexture.mainTexture = localizedSelectRobot;
 		}
 	}
 	
