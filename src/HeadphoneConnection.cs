@@ -53,8 +53,7 @@ public class HeadphoneConnection : MonoBehaviour
 	
 	private string _GetHeadphoneConnectionVersion() 
 	{
-		string version = headphoneObject().Call<string>("getVersion");
-		return version;
+		return headphoneObject().Call<string>("getVersion");
 	}
 	
 	private void _PlayCommand(string soundFile)

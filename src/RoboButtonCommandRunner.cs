@@ -125,8 +125,7 @@ public class RoboButtonCommandRunner : MonoBehaviour, IHeadphoneConnectionObserv
 			// Only the held (OnDown) event loops its sound; press and release sounds play once.
 			PlaySound(buttonEvent.ActiveCommand(),(buttonEvent.type == RoboButton.ButtonEvent.EventType.OnDown));
 		} else {
-			string cmd = buttonEvent.ActiveCommand();
-			ri.HandleCommand (cmd);
+			ri.HandleCommand (buttonEvent.ActiveCommand());
 		}
 	}
 	

@@ -247,7 +247,7 @@ public class RoboInterface : MonoBehaviour
         if (playingTexture != null) {
             // The texture is only swapped when the language provides one, so the overlay otherwise
             // keeps its scene texture.
-            playingOverlayTexture.mainTexture = languageManager.GetTexture ("texture_playing_overlay");
+            playingOverlayTexture.mainTexture = playingTexture;
         }
 
         recordingList.localizeList ();
@@ -618,10 +618,9 @@ public class RoboInterface : MonoBehaviour
     // load in the previously recorded macros from the XML file from the filesystem
     protected void LoadMacros ()
     {
-        System.Type type = typeof(List<Macro>);
         // The cast gives null rather than throwing when the file holds some other type, and that
         // case falls into the empty-collection branch below.
-        macros = RoboUtils.DeserializeFromFile (macroFilename, type) as List<Macro>;
+        macros = RoboUtils.DeserializeFromFile (macroFilename, typeof(List<Macro>)) as List<Macro>;
 
         // objects bind by reference, so we don't need a return value
         if (macros == null) {
@@ -641,8 +640,7 @@ public class RoboInterface : MonoBehaviour
     // save the macros to the filesystem
     protected void SaveMacros ()
     {
-        System.Type type = typeof(List<Macro>);
-        if (!RoboUtils.SerializeToFile (macroFilename, type, macros)) {
+        if (!RoboUtils.SerializeToFile (macroFilename, typeof(List<Macro>), macros)) {
             Debug.LogError ("Error serializing macros");
         }
     }
