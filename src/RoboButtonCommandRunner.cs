@@ -51,11 +51,11 @@ public class RoboButtonCommandRunner : MonoBehaviour, IHeadphoneConnectionObserv
 	}
 
 	public string GetCommandLogString() {
-		string tmp = string.Empty;
+		string log = string.Empty;
 		foreach(CommandRecord rec in commandLog) {
-			tmp += rec.ToString() + "\n";
+			log += rec.ToString() + "\n";
 		}
-		return tmp;
+		return log;
 	}
 
 	public List<CommandRecord> GetCommandRecords() {

@@ -793,14 +793,14 @@ public class RoboInterface : MonoBehaviour
 
     private void HandleButtonActivation (string data)
     {
-        string[] td = data.Split (new char[] { ' ' });
-        RoboButton btn = GetButton (td [0]);
+        string[] tokens = data.Split (new char[] { ' ' });
+        RoboButton btn = GetButton (tokens [0]);
         if (btn == null) {
             return;
         }
         // The second token must parse as an int, otherwise int.Parse throws and the playback
         // coroutine stops at this command.
-        int page = int.Parse (td [1]);
+        int page = int.Parse (tokens [1]);
 
         Debug.Log ("Bubble text from button " + btn.buttonName + " on page " + page);
         SetModeLabel (btn.BubbleTextForPage (page));
@@ -809,11 +809,11 @@ public class RoboInterface : MonoBehaviour
 
     private void HandleSetValue (string data)
     {
-        string[] td = data.Split (new char[] { ' ' });
+        string[] tokens = data.Split (new char[] { ' ' });
 
         // The data must hold at least two space-separated tokens, such as "PAGE 2" as inserted by
         // SetPage. With fewer tokens the index throws.
-        HandleSetValue (td [0], td [1]);
+        HandleSetValue (tokens [0], tokens [1]);
     }
 
 
